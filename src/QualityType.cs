@@ -1,0 +1,6 @@
+public enum QualityType {
+	Low,
+	Medium,
+	High,
+	VeryHigh
+}
