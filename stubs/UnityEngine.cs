@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 
@@ -18,10 +19,8 @@ namespace UnityEngine {
 			foreach (Component component in source.components) {
 				Component clone = (Component)component.MemberwiseClone();
 				clone.gameObject = copy;
-				if (clone is Transform transform) {
+				if (clone is Transform transform)
 					transform.children = new List<Transform>();
-					transform.parentTransform = null;
-				}
 				copy.components.Add(clone);
 			}
 			return copy as T;
@@ -34,9 +33,7 @@ namespace UnityEngine {
 			return copy;
 		}
 
-		public static void Destroy(Object obj) {
-			GameObject.scene.Remove(obj as GameObject);
-		}
+		public static void Destroy(Object obj) => GameObject.scene.Remove(obj as GameObject);
 
 		public static Object[] FindObjectsOfType(Type type) {
 			if (type == typeof(GameObject))
@@ -58,13 +55,11 @@ namespace UnityEngine {
 			scene.Add(this);
 		}
 
-		public Transform transform { get { return GetComponent<Transform>(); } }
+		public Transform transform => GetComponent<Transform>();
 
-		public void SetActive(bool value) { activeSelf = value; }
+		public void SetActive(bool value) => activeSelf = value;
 
-		public T GetComponent<T>() where T : class {
-			return components.OfType<T>().FirstOrDefault();
-		}
+		public T GetComponent<T>() where T : class => components.OfType<T>().FirstOrDefault();
 
 		// A RectTransform takes the place of the plain Transform.
 		public T AddComponent<T>() where T : Component, new() {
@@ -75,9 +70,7 @@ namespace UnityEngine {
 			return component;
 		}
 
-		public static GameObject FindGameObjectWithTag(string tag) {
-			return scene.FirstOrDefault(o => o.tag == tag);
-		}
+		public static GameObject FindGameObjectWithTag(string tag) => scene.FirstOrDefault(o => o.tag == tag);
 
 		public void SendMessage(string methodName) {
 			foreach (MonoBehaviour script in components.OfType<MonoBehaviour>().ToArray())
@@ -87,8 +80,8 @@ namespace UnityEngine {
 
 	public class Component : Object {
 		public GameObject gameObject { get; internal set; }
-		public Transform transform { get { return gameObject.transform; } }
-		public T GetComponent<T>() where T : class { return gameObject.GetComponent<T>(); }
+		public Transform transform => gameObject.transform;
+		public T GetComponent<T>() where T : class => gameObject.GetComponent<T>();
 	}
 
 	public class Transform : Component {
@@ -99,7 +92,7 @@ namespace UnityEngine {
 		public Vector3 eulerAngles;
 		public Vector3 localPosition;
 		public Quaternion localRotation;
-		public Vector3 localScale = Vector3.one;
+		public Vector3 localScale;
 
 		public Transform parent {
 			get { return parentTransform; }
@@ -110,8 +103,8 @@ namespace UnityEngine {
 			}
 		}
 
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
+		public int childCount => children.Count;
+		public Transform GetChild(int index) => children[index];
 	}
 
 	public class RectTransform : Transform { }
@@ -132,38 +125,33 @@ namespace UnityEngine {
 	public enum RenderingPath { VertexLit, Forward }
 
 	public class Camera : Component {
-		public RenderingPath renderingPath = RenderingPath.Forward;
+		public RenderingPath renderingPath;
 		public float farClipPlane = 1000;
 		public bool layerCullSpherical;
-		public float[] layerCullDistances = new float[32];
+		public float[] layerCullDistances;
 	}
 
 	public class Rigidbody : Component {
 		public Vector3 velocity;
-		public void AddForce(Vector3 force) { velocity = velocity + force; }
+		public void AddForce(Vector3 force) => velocity = velocity + force;
 	}
 
-	public class MeshCollider : Component {
-		public bool smoothSphereCollisions;
-	}
+	public class MeshCollider : Component { public bool smoothSphereCollisions; }
 
 	public class Animator : Component {
 		public string lastTrigger { get; private set; }
-		public void SetTrigger(string name) { lastTrigger = name; }
+		public void SetTrigger(string name) => lastTrigger = name;
 	}
 
 	public struct Vector3 {
 		public float x, y, z;
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
-		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
-		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
-		public override string ToString() { return "(" + x + ", " + y + ", " + z + ")"; }
+		public static readonly Vector3 zero = new Vector3(), one = new Vector3(1, 1, 1);
+		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
+		public override string ToString() => "(" + x + ", " + y + ", " + z + ")";
 	}
 
-	public struct Quaternion {
-		public static Quaternion identity { get { return new Quaternion(); } }
-	}
+	public struct Quaternion { public static readonly Quaternion identity; }
 
 	public struct Color32 {
 		public byte r, g, b, a;
@@ -172,21 +160,13 @@ namespace UnityEngine {
 
 	public class Sprite : Object { }
 
-	public static class SleepTimeout {
-		public const int NeverSleep = -1;
-	}
+	public static class SleepTimeout { public const int NeverSleep = -1; }
 
-	public static class Screen {
-		public static int sleepTimeout;
-	}
+	public static class Screen { public static int sleepTimeout; }
 
-	public static class Time {
-		public static float timeScale = 1;
-	}
+	public static class Time { public static float timeScale = 1; }
 
-	public static class Debug {
-		public static void Log(object message) { Console.WriteLine(message); }
-	}
+	public static class Debug { public static void Log(object message) => Console.WriteLine(message); }
 
 	public class AsyncOperation {
 		internal int level;
@@ -210,38 +190,23 @@ namespace UnityEngine {
 
 		public static int loadedLevel { get; internal set; }
 
-		public static AsyncOperation LoadLevelAsync(int index) {
-			return loading = new AsyncOperation { level = index };
-		}
+		public static AsyncOperation LoadLevelAsync(int index) => loading = new AsyncOperation { level = index };
 
-		internal static void NextFrame() {
-			if (loading != null && !loading.isDone)
-				loading.Step();
-		}
+		internal static void NextFrame() => loading?.Step();
 	}
 
 	public static class PlayerPrefs {
 		const string FileName = "PlayerPrefs.txt";
 		static Dictionary<string, int> values;
 
-		static Dictionary<string, int> Values {
-			get {
-				if (values == null)
-					values = !System.IO.File.Exists(FileName) ? new Dictionary<string, int>() : System.IO.File.ReadAllLines(FileName)
-						.Select(line => line.Split('=')).ToDictionary(pair => pair[0], pair => int.Parse(pair[1]));
-				return values;
-			}
-		}
+		// The first read loads the file.
+		static Dictionary<string, int> Values => values ??= !File.Exists(FileName) ? new Dictionary<string, int>()
+			: File.ReadAllLines(FileName).Select(line => line.Split('=')).ToDictionary(pair => pair[0], pair => int.Parse(pair[1]));
 
-		public static int GetInt(string key) {
-			int value;
-			return Values.TryGetValue(key, out value) ? value : 0;
-		}
+		public static int GetInt(string key) => Values.GetValueOrDefault(key);
 
-		public static void SetInt(string key, int value) { Values[key] = value; }
+		public static void SetInt(string key, int value) => Values[key] = value;
 
-		public static void Save() {
-			System.IO.File.WriteAllLines(FileName, Values.Select(pair => pair.Key + "=" + pair.Value));
-		}
+		public static void Save() => File.WriteAllLines(FileName, Values.Select(pair => pair.Key + "=" + pair.Value));
 	}
 }
