@@ -46,7 +46,7 @@ namespace UnityEngine {
 		internal static List<GameObject> scene = new List<GameObject>();
 		internal List<Component> components = new List<Component>();
 
-		public string tag = "Untagged";
+		public string tag;
 		public bool activeSelf { get; private set; } = true;
 
 		public GameObject(string name) {
@@ -86,7 +86,6 @@ namespace UnityEngine {
 
 	public class Transform : Component {
 		internal List<Transform> children = new List<Transform>();
-		internal Transform parentTransform;
 
 		public Vector3 position;
 		public Vector3 eulerAngles;
@@ -94,14 +93,7 @@ namespace UnityEngine {
 		public Quaternion localRotation;
 		public Vector3 localScale;
 
-		public Transform parent {
-			get { return parentTransform; }
-			set {
-				parentTransform?.children.Remove(this);
-				parentTransform = value;
-				value?.children.Add(this);
-			}
-		}
+		public Transform parent { set { value.children.Add(this); } }
 
 		public int childCount => children.Count;
 		public Transform GetChild(int index) => children[index];
@@ -154,8 +146,9 @@ namespace UnityEngine {
 	public struct Quaternion { public static readonly Quaternion identity; }
 
 	public struct Color32 {
-		public byte r, g, b, a;
-		public Color32(byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
+		// Only the alpha is kept; nothing is drawn.
+		public byte a;
+		public Color32(byte r, byte g, byte b, byte a) { this.a = a; }
 	}
 
 	public class Sprite : Object { }
@@ -177,7 +170,6 @@ namespace UnityEngine {
 		// Progress grows to 0.9 while activation is held; once it is allowed the level becomes active.
 		internal void Step() {
 			if (allowSceneActivation) {
-				progress = 1;
 				isDone = true;
 				Application.loadedLevel = level;
 			} else
