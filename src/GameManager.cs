@@ -173,20 +173,19 @@ public class GameManager : MonoBehaviour {
 	public void LevelCompleted(){
 		Pause (true);
 		// Example: 3 of 5 lives gives 0.6, 400 of 500 points gives 0.8, so mark is 1.4, which
-		// earns 2 stars. The most a mark can reach is 2.0. With no BonusBall the divisor is zero;
-		// a zero score then gives NaN, which earns no star.
+		// earns 2 stars. The most a mark can reach is 2.0. With no BonusBall the score counts as full.
 		float healthProcent = (float)Health / (float)_startHealth;
-		float scoreProcent = (float)Score / (float)_maximumScore;
+		float scoreProcent = _maximumScore == 0 ? 1 : (float)Score / (float)_maximumScore;
 		float mark = healthProcent + scoreProcent;
 
 		int star = 0;
-		if (mark >= 0.8)
+		if (mark >= 0.8f)
 			star = 1;
 		
-		if (mark >= 1.3)
+		if (mark >= 1.3f)
 			star = 2;
 		
-		if (mark >= 1.8)
+		if (mark >= 1.8f)
 			star = 3;
 
 		GameUiManager.Instance.UpdateLevelComplited(star);
@@ -214,7 +213,12 @@ public class GameManager : MonoBehaviour {
 		// Called by name, so renaming Resp breaks this. A new interstitial is requested for the
 		// next death.
 		Invoke("Resp", 0.1f);
+		interstitial.Destroy();
 		RequestInterstitial();
+	}
+
+	void OnDestroy(){
+		interstitial.Destroy();
 	}
 
 	private InterstitialAd interstitial;

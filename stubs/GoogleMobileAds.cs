@@ -22,6 +22,8 @@ namespace GoogleMobileAds.Api {
 
 		// As if the player closed the ad at once.
 		public void Show() { AdClosed?.Invoke(this, EventArgs.Empty); }
+
+		public void Destroy() { AdClosed = null; }
 	}
 
 	public class BannerView {
