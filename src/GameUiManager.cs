@@ -122,7 +122,7 @@ public class GameUiManager : MonoBehaviour {
 
 	public void GoToState(string state){
 		Overlay.SetActive(true);
-		Overlay.transform.localPosition = new Vector3(0, 0, 0);
+		Overlay.transform.localPosition = Vector3.zero;
 		// state must match a trigger parameter on the Animator.
 		this._animator.SetTrigger(state);
 	}
