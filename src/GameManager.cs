@@ -227,22 +227,22 @@ public class GameManager : MonoBehaviour {
 	public void ChangeBall(BallType type){
 		switch (type){
 		case BallType.Defaut:
-			GameObject ball = Instantiate(BallDefault);
-			ball.transform.position = Player.transform.position;
+			GameObject ballDefault = Instantiate(BallDefault);
+			ballDefault.transform.position = Player.transform.position;
 			Destroy(Player);
-			Player = ball;
+			Player = ballDefault;
 			break;
 		case BallType.Light:
-			GameObject ball1 = Instantiate(BallLight);
-			ball1.transform.position = Player.transform.position;
+			GameObject ballLight = Instantiate(BallLight);
+			ballLight.transform.position = Player.transform.position;
 			Destroy(Player);
-			Player = ball1;
+			Player = ballLight;
 			break;
 		case BallType.Heavy:
-			GameObject ball2 = Instantiate(BallHeavy);
-			ball2.transform.position = Player.transform.position;
+			GameObject ballHeavy = Instantiate(BallHeavy);
+			ballHeavy.transform.position = Player.transform.position;
 			Destroy(Player);
-			Player = ball2;
+			Player = ballHeavy;
 			break;
 		}
 
