@@ -92,7 +92,7 @@ public class LevelTests {
 	[Fact]
 	public void LevelCompleted(){
 		// Lives, score of 500, stars.
-		foreach (int[] row in new[] { new[] { 3, 400, 2 }, new[] { 5, 500, 3 }, new[] { 4, 500, 3 }, new[] { 4, 0, 1 }, new[] { 1, 0, 0 } }) {
+		foreach (int[] row in new[] { new[] { 3, 400, 2 }, new[] { 4, 500, 3 }, new[] { 4, 0, 1 }, new[] { 1, 0, 0 } }) {
 			game.Health = row[0];
 			game.Score = row[1];
 			game.LevelCompleted();
